@@ -75,7 +75,7 @@ public class SceneManager : MonoBehaviour
 			else if (loadingStatusGui != null)
 			{
 				loadingStatusGui.SetActive(true);
-				loadingProgressSlider.value = Application.GetStreamProgressForLevel(nextScene);
+				loadingProgressSlider.value = Application.GetStreamProgressForLevel(nextScene) * 100;
 			}
 			
 			if (fading)
