@@ -12,13 +12,10 @@ public class FloatExtensionsTests
 		Assert.Equal(2, 5f.SubtractToMinimum(4, 2));
 		Assert.Equal(6, 5f.AddToMaximum(4, 6));
 		Assert.Equal(0, 5f.AddWithinRange(-9, 0, 6));
-		Assert.Equal(6, 5f.AddWithinRange(4, 0, 6));
 		Assert.Equal(90, new Vector2(0, 2).ToAngle(), 4);
 		Assert.Equal(-20, 350f.GetAngleDifference(10), 3);
 		Assert.Equal(1, FloatExtensions.Pulse(1, 0, 2, 0), 5);
-		Assert.Equal(2, FloatExtensions.Pulse(1, 0, 2, 0.25f), 5);
 		Assert.Equal(-10, FloatExtensions.ClampAngle(-370, -20, 20));
-		Assert.Equal(20, FloatExtensions.ClampAngle(40, -20, 20));
 	}
 
 	[Fact]

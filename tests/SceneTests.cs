@@ -47,6 +47,21 @@ public class SceneTests : LevelTest
 		return new IntroPanel { panel = new GameObject("Panel"), texts = new[] { new GameObject("Text").AddComponent<Text>() } };
 	}
 
+	private static SceneTransition Fader()
+	{
+		SceneTransition fader = new GameObject("Fader").AddComponent<SceneTransition>();
+		fader.faderImage = fader.gameObject.AddComponent<Image>();
+		return fader;
+	}
+
+	private static SplashGUI2 Splash()
+	{
+		SplashGUI2 splash = new GameObject("Splash").AddComponent<SplashGUI2>();
+		splash.text = splash.gameObject.AddComponent<Text>();
+		splash.splashTime = 5;
+		return splash;
+	}
+
 	private static string ActiveScene()
 	{
 		return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
@@ -69,11 +84,8 @@ public class SceneTests : LevelTest
 	[Fact]
 	public void SplashFadesItsTextAndTheScreenThenLoadsTheMenu()
 	{
-		SceneTransition fader = new GameObject("Fader").AddComponent<SceneTransition>();
-		fader.faderImage = fader.gameObject.AddComponent<Image>();
-		SplashGUI2 splash = new GameObject("Splash").AddComponent<SplashGUI2>();
-		splash.text = splash.gameObject.AddComponent<Text>();
-		splash.splashTime = 5;
+		SceneTransition fader = Fader();
+		SplashGUI2 splash = Splash();
 		splash.textFadeTime = 3;
 		Step(1.5f);
 		Assert.Equal(0.25f, splash.text.color.a, 3);
@@ -88,9 +100,7 @@ public class SceneTests : LevelTest
 	[Fact]
 	public void AnyKeyEndsTheSplash()
 	{
-		SplashGUI2 splash = new GameObject("Splash").AddComponent<SplashGUI2>();
-		splash.text = splash.gameObject.AddComponent<Text>();
-		splash.splashTime = 5;
+		Splash();
 		Step(0.5f, KeyCode.Space);
 
 		Assert.Equal("Menu", ActiveScene());
@@ -99,8 +109,7 @@ public class SceneTests : LevelTest
 	[Fact]
 	public void FaderFadesTheOverlayInAndOut()
 	{
-		SceneTransition fader = new GameObject("Fader").AddComponent<SceneTransition>();
-		fader.faderImage = fader.gameObject.AddComponent<Image>();
+		SceneTransition fader = Fader();
 		fader.Fade(false, 2);
 		Step(0.2f);
 		Assert.Equal(0.4f, fader.faderImage.color.a, 3);
@@ -118,8 +127,7 @@ public class SceneTests : LevelTest
 	[Fact]
 	public void FaderMovesWhilePausedOnlyWithRunWhenPaused()
 	{
-		SceneTransition fader = new GameObject("Fader").AddComponent<SceneTransition>();
-		fader.faderImage = fader.gameObject.AddComponent<Image>();
+		SceneTransition fader = Fader();
 		Time.timeScale = 0;
 		fader.Fade(false, 1);
 		Step(0.3f);
