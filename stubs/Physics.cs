@@ -17,7 +17,7 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force, Impulse, VelocityChange
+		VelocityChange
 	}
 
 	public class Rigidbody : Component
@@ -26,10 +26,7 @@ namespace UnityEngine
 
 		public void AddRelativeForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.VelocityChange)
-			{
-				velocity += transform.rotation * force;
-			}
+			velocity += transform.rotation * force;
 		}
 	}
 
