@@ -161,7 +161,7 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -249,7 +249,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
-		public Vector3 localPosition;
+		internal Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Transform parent { get; private set; }
 

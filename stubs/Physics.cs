@@ -61,7 +61,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		public int value;
+		private int value;
 
 		public static implicit operator int(LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
