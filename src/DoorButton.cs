@@ -19,7 +19,7 @@ public class DoorButton : MonoBehaviour
 
 	void Update () 
 	{
-		if (triggered) 
+		if (triggered && door != null) 
 		{
 			door.transform.position += Vector3.down * Time.deltaTime * 0.5f;
 		}

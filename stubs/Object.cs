@@ -255,7 +255,7 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
+			get { return destroyed ? throw new MissingReferenceException(name + " has been destroyed") : parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
 			set { localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position); }
 		}
 
@@ -277,6 +277,13 @@ namespace UnityEngine
 				position = worldPosition;
 				rotation = worldRotation;
 			}
+		}
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message)
+		{
 		}
 	}
 }
