@@ -115,9 +115,12 @@ public class SceneManager : MonoBehaviour
 	void SetLoadingProgressInternal(float percent)
 	{
 		// Takes a 0–1 fraction and drives the slider in 0–100, so 0.25 shows as 25.
-		loadingProgressSlider.value = percent * 100;
+		if (loadingProgressSlider != null)
+		{
+			loadingProgressSlider.value = percent * 100;
+		}
 
-		if (!loadingStatusGui.activeSelf)
+		if (loadingStatusGui != null && !loadingStatusGui.activeSelf)
 		{
 			loadingStatusGui.SetActive(true);
 		}
@@ -125,7 +128,10 @@ public class SceneManager : MonoBehaviour
 	
 	void ClearLoadingProgressInternal()
 	{
-		loadingStatusGui.SetActive(false);
+		if (loadingStatusGui != null)
+		{
+			loadingStatusGui.SetActive(false);
+		}
 	}
 
 	// This assists us in loading a level asynchronously

@@ -150,6 +150,15 @@ public class SceneTests : LevelTest
 		Engine.Step(0.01f);
 		Assert.Equal("Menu", ActiveScene());
 	}
+
+	[Fact]
+	public void ACreatedManagerHasNoLoadingGuiToShowOrClear()
+	{
+		SceneManager.SetLoadingProgress(0.5f);
+		SceneManager.ClearLoadingProgress();
+
+		Assert.Null(Find<SceneManager>().loadingStatusGui);
+	}
 }
 
 public class SceneLoadingTests : LevelTest
