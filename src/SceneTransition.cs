@@ -33,7 +33,7 @@ public class SceneTransition : MonoBehaviour
 			}
 			else if (runWhenPaused && triggerTime > 0)
 			{
-				position = position.AddWithinRange(speed * (Time.realtimeSinceStartup - triggerTime), 0f, 1f);
+				position = position.AddWithinRange(speed * Time.unscaledDeltaTime, 0f, 1f);
 			}
 			
 			// Completion depends on direction: a positive speed ends at 1 and a negative speed
