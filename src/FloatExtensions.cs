@@ -8,7 +8,7 @@ public static class FloatExtensions
 	{
 		// Beyond the long range the cast cannot hold the value, and floats that large have no
 		// fractional part, so zero is returned.
-		if (f > (float)9E+18 || f < (float)-9E+18)
+		if (f > 9E+18f || f < -9E+18f)
 		{
 			return 0;
 		}

@@ -66,7 +66,7 @@ public class GameEngine : MonoBehaviour
 			humanForm.SetActive(true);
 			penguinForm.SetActive(false);
 
-			GameObject p = Instantiate(transformParticlesPrefab, humanForm.transform.position, Quaternion.identity) as GameObject;
+			GameObject p = Instantiate(transformParticlesPrefab, humanForm.transform.position, Quaternion.identity);
 			p.transform.SetParent(humanForm.transform, true);	
 			Destroy(p, 2);
 			SoundManager.PlaySound(transformSound, Camera.main.transform.position, 1, 0);
@@ -92,7 +92,7 @@ public class GameEngine : MonoBehaviour
 			penguinForm.SetActive(true);
 			humanForm.SetActive(false);
 			
-			GameObject p = Instantiate(transformParticlesPrefab, humanForm.transform.position, Quaternion.identity) as GameObject;
+			GameObject p = Instantiate(transformParticlesPrefab, humanForm.transform.position, Quaternion.identity);
 			p.transform.SetParent(penguinForm.transform, true);	
 			Destroy(p, 2);
 
@@ -163,7 +163,7 @@ public class GameEngine : MonoBehaviour
 		{
 			humanForm.SetActive(false);
 			
-			SlipFall sf = Instantiate(slipFallPrefab, humanForm.transform.position, humanForm.transform.rotation) as SlipFall;
+			SlipFall sf = Instantiate(slipFallPrefab, humanForm.transform.position, humanForm.transform.rotation);
 			sf.Slip();
 			SoundManager.PlaySound(slipSound, Camera.main.transform.position, 1, 0);
 
