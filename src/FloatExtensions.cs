@@ -45,8 +45,7 @@ public static class FloatExtensions
 	public static float GetAngleDifference(this float value, float other)
 	{
 		// The result lies in [-180, 180). For example, 350 and 10 give -20.
-		float angle = (NormalizeAngle(NormalizeAngle(value) - NormalizeAngle(other)) + 180) % 360 - 180;
-        return angle;
+		return (NormalizeAngle(NormalizeAngle(value) - NormalizeAngle(other)) + 180) % 360 - 180;
 	}
 
 	public static float NormalizeAngle(this float value)
@@ -58,8 +57,7 @@ public static class FloatExtensions
 	public static float Pulse (float frequency, float min, float max, float t)
 	{
 		// A sine wave between min and max that sits at the midpoint when t is 0.
-		float f = (Mathf.Sin(frequency * t * Mathf.PI * 2) + 1) / 2 * (max - min) + min;
-		return f;	
+		return (Mathf.Sin(frequency * t * Mathf.PI * 2) + 1) / 2 * (max - min) + min;
 	}
 	
 	public static float ClampAngle (float angle, float min, float max)
