@@ -29,10 +29,10 @@ public class SceneManager : MonoBehaviour
 		}
 	}	
 	
-	public static void SetLoadingProgress(float percent)
+	public static void SetLoadingProgress(float fraction)
 	{
 		var sceneManager = EnsureManager();
-		sceneManager.SetLoadingProgressInternal(percent);
+		sceneManager.SetLoadingProgressInternal(fraction);
 	}
 	
 	public static void ClearLoadingProgress()
@@ -112,12 +112,12 @@ public class SceneManager : MonoBehaviour
 		}
 	}
 	
-	void SetLoadingProgressInternal(float percent)
+	void SetLoadingProgressInternal(float fraction)
 	{
 		// Takes a 0–1 fraction and drives the slider in 0–100, so 0.25 shows as 25.
 		if (loadingProgressSlider != null)
 		{
-			loadingProgressSlider.value = percent * 100;
+			loadingProgressSlider.value = fraction * 100;
 		}
 
 		if (loadingStatusGui != null && !loadingStatusGui.activeSelf)
