@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class SplashGUI2 : MonoBehaviour 
 {
 	private const float fadeActivateTime = 3;
-	private const float fadeTime = 0.35f;
+	private const float fadeSpeed = 0.35f;
 	private const float textFadeActivateTime = 2;
 	public Text text;
 	public float splashTime;
@@ -32,7 +32,7 @@ public class SplashGUI2 : MonoBehaviour
 		// speed 0.35.
 		if (splashTimer < fadeActivateTime && !activated)
 		{
-			fader.Fade(false, fadeTime);
+			fader.Fade(false, fadeSpeed);
 			activated = true;
 		}
 		
