@@ -78,10 +78,10 @@ public class Moonbeam : MonoBehaviour
                 		break;
 
                 	case 12: //button
-                		DoorButton door = hit.collider.gameObject.GetComponent<DoorButton>();
-                		if (door != null)
+                		DoorButton button = hit.collider.gameObject.GetComponent<DoorButton>();
+                		if (button != null)
                 		{
-                			door.Trigger();
+                			button.Trigger();
                 		}
 						isFinished = true;
 						_positions.Add(hit.point);
